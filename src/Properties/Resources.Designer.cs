@@ -235,7 +235,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to %1 is corrupt. This file cannot be used..
+        ///   Looks up a localized string similar to {0} is corrupt. This file cannot be used..
         /// </summary>
         internal static string FileCorrupt {
             get {
@@ -244,7 +244,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The specified file cannot be found..
+        ///   Looks up a localized string similar to The specified file cannot be found. {0}.
         /// </summary>
         internal static string FileNotFound {
             get {
@@ -337,7 +337,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid location. Verify the path name..
+        ///   Looks up a localized string similar to Invalid location. Verify the path name. {0}.
         /// </summary>
         internal static string InvalidLocation {
             get {
@@ -456,7 +456,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Local Host.
+        ///   Looks up a localized string similar to Local Host ({0}).
         /// </summary>
         internal static string LocalHostName {
             get {
@@ -543,7 +543,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The specified Backup-to-disk folder is empty. Please restart the BESR application..
+        ///   Looks up a localized string similar to The specified Backup-to-disk folder is empty. Please restart the backup application..
         /// </summary>
         internal static string NoRecoveryPointExist {
             get {
@@ -588,7 +588,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Open transaction logs on this computer may prevent some files from being restored..
+        ///   Looks up a localized string similar to Open transaction logs on this computer may prevent some files from being restored. {0}.
         /// </summary>
         internal static string OpenFilesFound {
             get {
@@ -707,7 +707,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Searching your data.
+        ///   Looks up a localized string similar to Searching your data {0}.
         /// </summary>
         internal static string Searching {
             get {
@@ -812,7 +812,7 @@ namespace Alvovio.GIR.GranularRestore.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Trial - %1 days left.
+        ///   Looks up a localized string similar to Trial - {0} days left.
         /// </summary>
         internal static string Trial {
             get {
