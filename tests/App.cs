@@ -63,15 +63,22 @@ namespace GranularRestore.Tests
             return new App(() => main.Invoke(null, new object[] { args }));
         }
 
-        /// <summary>The main window as Program.Main runs it, past the single-instance check.</summary>
+        /// <summary>
+        /// The main window as Program.Main runs it, past the single-instance check. The loop here
+        /// ends when the window is gone: Mono's own loop does not always end with its main form.
+        /// </summary>
         public static App Start(params string[] args)
         {
-            return new App(() => Application.Run(new MainForm(args)));
-        }
-
-        public static App Run(Func<Form> create)
-        {
-            return new App(() => Application.Run(create()));
+            return new App(() =>
+            {
+                MainForm main = new MainForm(args);
+                main.Show();
+                while (!main.IsDisposed)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            });
         }
 
         /// <summary>Any form, shown modally, as the program shows its dialogs.</summary>
@@ -213,6 +220,7 @@ namespace GranularRestore.Tests
                         {
                             top.Close();
                         }
+
                     }));
                 }
                 catch (InvalidOperationException)
