@@ -1114,8 +1114,9 @@ namespace Alvovio.GIR.GranularRestore
                 // The mail view refreshes its own tool strip first, because the Exchange task
                 // items below copy their enabled state from it.
                 this.exchangeMailRestoreView.EnableToolStripMenuItems();
-                // The tab position is used directly here as 0 files, 1 Exchange, 2 SharePoint.
-                if (this.parentButtonTab.SelectedIndex == 0)
+                // The selected page, not its position, names the area: positions shift when
+                // licence rules remove pages.
+                if (this.parentButtonTab.SelectedPage == this.filesFoldersButtonTabPage)
                 {
                     this.propertiesToolStripMenuItem.Enabled = this.fileRestoreView.IsFileSelected;
                     this.openFileToolStripMenuItem.Enabled = this.fileRestoreView.IsFileSelected;
@@ -1126,7 +1127,7 @@ namespace Alvovio.GIR.GranularRestore
                     this.viewInOutlookToolStripMenuItem.Enabled = false;
                     this.forwardToolStripMenuItem.Enabled = false;
                 }
-                else if (this.parentButtonTab.SelectedIndex == 2)
+                else if (this.parentButtonTab.SelectedPage == this.sharePointButtonTabPage)
                 {
                     this.propertiesToolStripMenuItem.Enabled = this.sharePointRestoreView.IsFileSelected;
                     this.openFileToolStripMenuItem.Enabled = this.sharePointRestoreView.IsFileSelected;
@@ -1137,7 +1138,7 @@ namespace Alvovio.GIR.GranularRestore
                     this.viewInOutlookToolStripMenuItem.Enabled = false;
                     this.forwardToolStripMenuItem.Enabled = false;
                 }
-                else if (this.parentButtonTab.SelectedIndex == 1)
+                else if (this.parentButtonTab.SelectedPage == this.exchangeMailButtonTabPage)
                 {
                     bool isTrial = (LicenseController.GetBESRLicense() == BESRLicense.Trial);
                     // Items[0] of the mail tool strip is the recover-mail drop-down, and its third

@@ -4,6 +4,7 @@ namespace Alvovio.GIR.UIControl
 {
     using System;
     using System.Collections.Generic;
+    using System.Diagnostics;
     using System.Drawing;
     using System.IO;
     using System.Windows.Forms;
@@ -41,6 +42,18 @@ namespace Alvovio.GIR.UIControl
             {
                 return form.ShowDialog(Form.ActiveForm);
             }
+        }
+    }
+
+    /// <summary>
+    /// Opens a file or web address with the desktop's default program (xdg-open). Mono's own
+    /// shell execute does not start it here.
+    /// </summary>
+    internal static class DefaultProgram
+    {
+        internal static void Open(string target)
+        {
+            Process.Start(new ProcessStartInfo("xdg-open", "\"" + target + "\"") { UseShellExecute = false }).Dispose();
         }
     }
 

@@ -3,7 +3,6 @@
 namespace Alvovio.UI.Forms
 {
     using System;
-    using System.Diagnostics;
     using System.Drawing;
     using System.Windows.Forms;
     using Alvovio.GIR.UIControl;
@@ -120,7 +119,7 @@ namespace Alvovio.UI.Forms
 
         protected void OnClickSupportButton(object sender, EventArgs e)
         {
-            Process.Start(this.SupportURL);
+            DefaultProgram.Open(this.SupportURL);
         }
 
         protected override void OnLoad(EventArgs e)

@@ -88,7 +88,7 @@ namespace Alvovio.VPro.VProUI
             {
                 throw new FileNotFoundException("The help file for this product cannot be located: " + page, page);
             }
-            Process.Start(page);
+            Alvovio.GIR.UIControl.DefaultProgram.Open(page);
         }
     }
 

@@ -33,7 +33,7 @@ namespace Alvovio.GIR.ExchangeMailControl
 
         public ExchangeMailRestoreView()
         {
-            this.exchangeMailRestoreToolStrip = new ToolStrip { Name = "exchangeMailRestoreToolStrip" };
+            this.exchangeMailRestoreToolStrip = new ToolStrip { Name = "exchangeMailRestoreToolStrip", CanOverflow = false };
             this.recoverMailDropDownButton.DropDownItems.Add("Recover to Folder...", null, (sender, e) => this.RecoverEmail());
             this.recoverMailDropDownButton.DropDownItems.Add("View in Outlook", null, (sender, e) => this.ViewMessageInOutlook());
             this.recoverMailDropDownButton.DropDownItems.Add("Forward", null, (sender, e) => this.ForwardMessages());

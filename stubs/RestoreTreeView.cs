@@ -5,7 +5,6 @@ namespace Alvovio.GIR.UIControl
 {
     using System;
     using System.Collections.Generic;
-    using System.Diagnostics;
     using System.IO;
     using System.IO.Compression;
     using System.Linq;
@@ -80,7 +79,7 @@ namespace Alvovio.GIR.UIControl
             string target = Path.Combine(GlobalSettings.Instance.TemporaryDirectory, Path.GetFileName(file.Path));
             file.Entry().ExtractToFile(target, true);
             this.Report(CurrentState.LoadedDocument);
-            Process.Start(target);
+            DefaultProgram.Open(target);
         }
 
         public void DisplayFileProperties()

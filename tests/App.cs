@@ -56,6 +56,14 @@ namespace GranularRestore.Tests
             get { return this.Do(() => Application.OpenForms.OfType<MainForm>().FirstOrDefault()); }
         }
 
+        /// <summary>Behind the licence check, with every area allowed and the files area chosen.</summary>
+        public static void AllowEveryArea()
+        {
+            Alvovio.GIR.GIRObjects.RTCController.SetRTCForTest(Alvovio.GIR.GIRObjects.RTCFileStatus.FileValid, true, true, true, true);
+            Alvovio.GIR.GranularRestore.Properties.Settings.Default.UserSelectedTabPageIndex = 0;
+            Alvovio.GIR.GranularRestore.Properties.Settings.Default.Save();
+        }
+
         /// <summary>The program's own start: Program.Main with these arguments.</summary>
         public static App StartProgram(params string[] args)
         {
@@ -106,8 +114,14 @@ namespace GranularRestore.Tests
         public T Do<T>(Func<T> action)
         {
             IAsyncResult result = this.invoker.BeginInvoke(action);
+            DateTime end = DateTime.Now.AddSeconds(30);
             while (!result.AsyncWaitHandle.WaitOne(100))
             {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("The UI thread is busy, perhaps in a dialog that nothing answers.");
+                }
+
                 if (this.Ended)
                 {
                     throw new InvalidOperationException("The UI thread has ended. " + this.failure);
@@ -123,6 +137,12 @@ namespace GranularRestore.Tests
                 action();
                 return 0;
             });
+        }
+
+        /// <summary>Acts without waiting, for an action that may open a modal dialog.</summary>
+        public void Post(Action action)
+        {
+            this.invoker.BeginInvoke(action);
         }
 
         /// <summary>Clicks asynchronously, so that a modal dialog the click opens does not block the test.</summary>
