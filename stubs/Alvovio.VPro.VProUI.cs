@@ -9,6 +9,7 @@ namespace Alvovio.VPro.VProUI
     using System.IO;
     using System.Linq;
     using System.Reflection;
+    using System.Runtime.CompilerServices;
     using System.Threading;
     using System.Windows.Forms;
     using VProAuto;
@@ -80,10 +81,11 @@ namespace Alvovio.VPro.VProUI
 
     public static class ProtectorUtils
     {
-        /// <summary>Opens Help/topic from the program's folder with the system's default program.</summary>
+        /// <summary>Opens Help/topic from the folder of the program that asks, with the system's default program.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DisplayHelp(string topic)
         {
-            string page = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help", topic);
+            string page = Path.Combine(Path.GetDirectoryName(Assembly.GetCallingAssembly().Location), "Help", topic);
             if (!File.Exists(page))
             {
                 throw new FileNotFoundException("The help file for this product cannot be located: " + page, page);
