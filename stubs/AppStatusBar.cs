@@ -16,6 +16,14 @@ namespace Alvovio.GIR.UIControl
             this.Items.AddRange(new ToolStripItem[] { this.taskLabel, this.noticeLabel });
         }
 
+        /// <summary>The text stays readable on the colour that the program gives the bar.</summary>
+        protected override void OnBackColorChanged(System.EventArgs e)
+        {
+            base.OnBackColorChanged(e);
+            this.RenderMode = ToolStripRenderMode.System;
+            this.ForeColor = this.BackColor.GetBrightness() < 0.5f ? System.Drawing.Color.White : System.Drawing.SystemColors.ControlText;
+        }
+
         public void StartTask(string task)
         {
             this.tasks.Add(task);

@@ -44,7 +44,8 @@ namespace Alvovio.GIR.ExchangeMailControl
             this.messageListView.Columns.Add("Date", 160);
             this.messageSplitContainer.Panel1.Controls.Add(this.messageListView);
             this.messageSplitContainer.Panel2.Controls.Add(this.readingPaneTextBox);
-            SplitContainer storeSplitContainer = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 180 };
+            SplitContainer storeSplitContainer = new SplitContainer { Dock = DockStyle.Fill, Size = new System.Drawing.Size(700, 400), FixedPanel = FixedPanel.Panel1 };
+            storeSplitContainer.SplitterDistance = 180;
             storeSplitContainer.Panel1.Controls.Add(this.folderTreeView);
             storeSplitContainer.Panel2.Controls.Add(this.messageSplitContainer);
             this.Controls.Add(storeSplitContainer);

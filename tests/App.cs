@@ -39,6 +39,11 @@ namespace GranularRestore.Tests
                 }
                 finally
                 {
+                    // A window that an exception left open goes with its thread.
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        form.Dispose();
+                    }
                     this.Ended = true;
                     this.ready.Set();
                 }

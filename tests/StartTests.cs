@@ -1,4 +1,7 @@
+using System;
 using System.Drawing;
+using System.IO;
+using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using Alvovio.GIR.GIRObjects;
@@ -35,6 +38,39 @@ namespace GranularRestore.Tests
                 Assert.False(app.Do(() => App.Get<ToolStripMenuItem>(main, "fileToolStripMenuItem").DropDownItems.Contains(App.Get<ToolStripMenuItem>(main, "connectToolStripMenuItem"))));
                 Assert.Equal("RTC data not found.", app.Answer());
                 app.WaitUntil(() => app.Ended);
+            }
+        }
+
+        [Fact]
+        public void AnExceptionThatEscapesTheWindowIsLoggedAndShown()
+        {
+            App.AllowEveryArea();
+            string log = Path.Combine(Path.GetTempPath(), "GranularRestore.debug.log");
+            string recent = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "registry", "CurrentUser", "software", "alvovio",
+                Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location).ToLowerInvariant(), "recent file list", "values.xml");
+            using (Fixture fixture = new Fixture())
+            {
+                string index = OpenTests.TwoDates(fixture, "PC1");
+                File.Delete(recent);
+                Directory.CreateDirectory(recent);
+                try
+                {
+                    using (App app = App.StartProgram())
+                    {
+                        // Saving the recent files fails: the exception leaves the window's Shown handler.
+                        OpenRecoveryPointsDlg open = app.WaitFor<OpenRecoveryPointsDlg>();
+                        app.Do(() => App.Get<RadioButton>(open, "useAlternateRadioButton").Checked = true);
+                        app.Do(() => App.Get<TextBox>(open, "systemIndexTextBox").Text = index);
+                        app.Click(open, "OK");
+                        Assert.StartsWith("Error in Main.\nAccess to the path", app.Answer());
+                        app.WaitUntil(() => app.Ended);
+                    }
+                }
+                finally
+                {
+                    Directory.Delete(recent);
+                }
+                Assert.Contains("could not be started.: \n(UnauthorizedAccessException)", File.ReadAllText(log).Replace("\r", string.Empty));
             }
         }
 
