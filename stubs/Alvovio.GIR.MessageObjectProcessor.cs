@@ -81,6 +81,7 @@ namespace Alvovio.GIR.MessageObjectProcessor
     public class GlobalSettings
     {
         private static readonly GlobalSettings instance = new GlobalSettings();
+        private static readonly string temporaryPath = Path.Combine(Path.GetTempPath(), "GranularRestore.tmp");
         private ProductInfo productInfo;
 
         public static GlobalSettings Instance
@@ -108,21 +109,19 @@ namespace Alvovio.GIR.MessageObjectProcessor
         {
             get
             {
-                string path = Path.Combine(Path.GetTempPath(), "GranularRestore.tmp");
-                Directory.CreateDirectory(path);
-                return path;
+                Directory.CreateDirectory(temporaryPath);
+                return temporaryPath;
             }
         }
 
-        /// <summary>False when the folder, or a file still open in it, cannot be deleted.</summary>
+        /// <summary>False when the folder or something in it cannot be deleted.</summary>
         public bool RemoveTemporaryDirectory()
         {
-            string path = Path.Combine(Path.GetTempPath(), "GranularRestore.tmp");
             try
             {
-                if (Directory.Exists(path))
+                if (Directory.Exists(temporaryPath))
                 {
-                    Directory.Delete(path, true);
+                    Directory.Delete(temporaryPath, true);
                 }
                 return true;
             }

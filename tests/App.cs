@@ -94,18 +94,6 @@ namespace GranularRestore.Tests
             });
         }
 
-        /// <summary>Any form, shown modally, as the program shows its dialogs.</summary>
-        public static App ShowDialog(Func<Form> create)
-        {
-            return new App(() =>
-            {
-                using (Form form = create())
-                {
-                    form.ShowDialog();
-                }
-            });
-        }
-
         public static T Get<T>(object owner, string field)
         {
             return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
@@ -142,12 +130,6 @@ namespace GranularRestore.Tests
                 action();
                 return 0;
             });
-        }
-
-        /// <summary>Acts without waiting, for an action that may open a modal dialog.</summary>
-        public void Post(Action action)
-        {
-            this.invoker.BeginInvoke(action);
         }
 
         /// <summary>Clicks asynchronously, so that a modal dialog the click opens does not block the test.</summary>

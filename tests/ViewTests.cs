@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Alvovio.GIR.GIRObjects;
 using Alvovio.GIR.GranularRestore;
 using Alvovio.GIR.MessageObjectProcessor;
 using Alvovio.GIR.UIControl;
