@@ -177,10 +177,15 @@ namespace Alvovio.VPro.VProUI
         {
             this.Text = "Open Storage File";
             this.ClientSize = new System.Drawing.Size(480, 300);
-            Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            // Right to left: Cancel stands right of OK.
+            FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(6) };
+            Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            buttonPanel.Controls.AddRange(new Control[] { cancelButton, okButton });
             this.Controls.Add(this.fileListBox);
-            this.Controls.Add(okButton);
+            this.Controls.Add(buttonPanel);
             this.AcceptButton = okButton;
+            this.CancelButton = cancelButton;
 
             string storage = Environment.GetEnvironmentVariable("GIR_STORAGE");
             if (connection.IsConnected && !string.IsNullOrEmpty(storage) && Directory.Exists(storage))
