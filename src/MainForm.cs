@@ -483,9 +483,12 @@ namespace Alvovio.GIR.GranularRestore
                     this.backupDateComboBox.SelectedIndex = 0;
                 } 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                ;
+                Alvovio.GIR.UIControl.ErrBox.Show(ex);
+                this.Cursor = Cursors.Default;
+                this.StateChangeCallback(CurrentState.RecoveryPointFolderLoadFailed);
+                return;
             }
              
             this.StateChangeCallback(CurrentState.LoadedRecoveryPointFolder);              
@@ -570,6 +573,9 @@ namespace Alvovio.GIR.GranularRestore
             catch (Exception ex)
             {
                 Alvovio.GIR.UIControl.ErrBox.Show(ex);
+                this.Cursor = Cursors.Default;
+                this.StateChangeCallback(CurrentState.RecoveryPointFolderLoadFailed);
+                return;
             }
             
             this.StateChangeCallback(CurrentState.LoadedRecoveryPointFolder);
