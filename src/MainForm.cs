@@ -778,7 +778,7 @@ namespace Alvovio.GIR.GranularRestore
             int selIndex = Alvovio.GIR.GranularRestore.Properties.Settings.Default.UserSelectedTabPageIndex;
             // A saved value equal to the page count passes this check but fails the next one, so
             // the current selection is left as it is.
-            if (selIndex > this.parentButtonTab.Pages.Count)
+            if (selIndex < 0 || selIndex > this.parentButtonTab.Pages.Count)
             {
                 selIndex = 0;
             }
