@@ -198,9 +198,11 @@ namespace Alvovio.GIR.GranularRestore
         {
             try
             {
-                DlgUserAssistance dlg = new DlgUserAssistance();
-                dlg.Icon = this.Icon;
-                dlg.ShowDialog(this);
+                using (DlgUserAssistance dlg = new DlgUserAssistance())
+                {
+                    dlg.Icon = this.Icon;
+                    dlg.ShowDialog(this);
+                }
             }
             catch (Exception ex)
             {

@@ -317,10 +317,10 @@ namespace Alvovio.GIR.GranularRestore
                     return;
                 }
 
-                // Appending a backslash makes GetDirectoryName return the typed path itself. For
-                // example, C:\Backups becomes C:\Backups\ and yields C:\Backups, so the dialog
-                // opens in that folder.
-                openFileDialog.InitialDirectory = Path.GetDirectoryName(path + @"\");
+                // A file opens the dialog in its folder. For a folder, appending a backslash makes
+                // GetDirectoryName return the typed path itself. For example, C:\Backups becomes
+                // C:\Backups\ and yields C:\Backups, so the dialog opens in that folder.
+                openFileDialog.InitialDirectory = File.Exists(path) ? Path.GetDirectoryName(path) : Path.GetDirectoryName(path + @"\");
 
                 if (openFileDialog.ShowDialog(this) == DialogResult.OK)
                 {
@@ -355,10 +355,11 @@ namespace Alvovio.GIR.GranularRestore
                 {
                     string computer = this.computerCustomGridViewList.SelectedRows[0].Cells[0].Value.ToString();
                     // The local row shows the formatted label rather than a plain name. It is
-                    // turned back into Dns.GetHostName before the lookup.
+                    // turned back into Environment.MachineName, the name it was listed under,
+                    // before the lookup.
                     if (string.Equals(computer.ToLower(), string.Format(Resources.LocalHostName, Environment.MachineName).ToLower()))
                     {
-                        computer = Dns.GetHostName();
+                        computer = Environment.MachineName;
                     }
 
                     if (!IsRecoveryPointExist(computer))
