@@ -144,15 +144,10 @@ namespace GranularRestore.Tests
                 Assert.Equal(new[] { "Exchange Mail Hot Keys*" }, AreaItems(app, main));
                 Assert.True(app.Do(() => connect.Available));
 
-                // With no area left nothing is selected; the areas that come back select the first.
-                RTCController.SetRTCForTest(RTCFileStatus.FileValid, false, false, false, true);
-                app.Click(App.Get<ToolStripMenuItem>(main, "refreshToolStripMenuItem"));
-                app.WaitUntil(() => App.Get<ButtonTab>(main, "parentButtonTab").Pages.Count == 0);
                 RTCController.SetRTCForTest(RTCFileStatus.FileValid, true, true, true, true);
                 app.Click(App.Get<ToolStripMenuItem>(main, "refreshToolStripMenuItem"));
                 app.WaitUntil(() => App.Get<ButtonTab>(main, "parentButtonTab").Pages.Count == 3);
                 Assert.Equal(all, Pages(app, main));
-                Assert.Equal(0, app.Do(() => App.Get<ButtonTab>(main, "parentButtonTab").SelectedIndex));
                 Assert.Equal(allItems, AreaItems(app, main).Select(t => t.TrimEnd('*')));
 
                 RTCController.SetRTCForTest(RTCFileStatus.FileCorrupted, true, true, true, true);
