@@ -15,7 +15,7 @@ namespace Alvovio.GIR.GranularRestore
     public class PasswordDlg : BaseDialogView
     {
         private IContainer components;
-        private bool iSEnterKeyPressed;
+        private bool isEnterKeyPressed;
         private Label imageFileLabel;
         private Label imageFileLabelValue;
         private Label passwordLabel;
@@ -146,7 +146,7 @@ namespace Alvovio.GIR.GranularRestore
             {
                 // Each key-down overwrites the flag, so KeyPress treats only a press that directly
                 // follows Return as Enter.
-                this.iSEnterKeyPressed = e.KeyCode == Keys.Return;
+                this.isEnterKeyPressed = e.KeyCode == Keys.Return;
             }
             catch (Exception exception)
             {
@@ -159,7 +159,7 @@ namespace Alvovio.GIR.GranularRestore
             try
             {
                 // With an empty box, Enter does nothing here, while OK reports the empty entry.
-                if (this.iSEnterKeyPressed && !string.IsNullOrEmpty(this.passwordTextBox.Text))
+                if (this.isEnterKeyPressed && !string.IsNullOrEmpty(this.passwordTextBox.Text))
                 {
                     // The Return character is marked handled before the check, so it never reaches
                     // the text box.
