@@ -229,17 +229,17 @@ namespace Alvovio.GIR.GranularRestore
             if (page.Equals(this.filesFoldersButtonTabPage))
             {
                 this.filesAndFoldersToolStripMenuItem.Checked = true;
-                index = 0;
+                index = filesAndFolderPosition;
             }
             else if (page.Equals(this.exchangeMailButtonTabPage))
             {
                 this.exchangeMailToolStripMenuItem.Checked = true;
-                index = 1;
+                index = exchangeMailPosition;
             }
             else if (page.Equals(this.sharePointButtonTabPage))
             {
                 this.sharePointToolStripMenuItem.Checked = true;
-                index = 2;
+                index = sharePointPosition;
             }
 
             // With no folder open, only the menu check marks change.
@@ -248,11 +248,11 @@ namespace Alvovio.GIR.GranularRestore
 
             switch (index)
             {
-                case 0:
+                case filesAndFolderPosition:
                     SetFilesAndFoldersRecoveryPoint(recoveryPoint);
                     break;
 
-                case 1:
+                case exchangeMailPosition:
                     // When startup checks found no Outlook, the mail view is never given a point;
                     // an error is shown instead.
                     if (this.isOutlookInstalled)
@@ -265,7 +265,7 @@ namespace Alvovio.GIR.GranularRestore
                     }
                     break;
 
-                case 2:
+                case sharePointPosition:
                     SetSharePointRecoveryPoint(recoveryPoint);
                     break;
             }
