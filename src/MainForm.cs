@@ -81,13 +81,12 @@ namespace Alvovio.GIR.GranularRestore
 
         #region Message process
 
-        private const int WM_ACTIVATEAPP = 74;
+        private const int WM_COPYDATA = 74;
 
         [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         protected override void WndProc(ref Message message)
         {
-            int messageId = message.Msg;                 
-            if (messageId == WM_ACTIVATEAPP)
+            if (message.Msg == WM_COPYDATA)
             {
                 // When a message with this id arrives, the form brings itself forward before the
                 // default handling runs.
