@@ -80,9 +80,8 @@ namespace Alvovio.GIR.GranularRestore
             List<string> accessableUNCPaths = new List<string>();
             // A point is dropped if its folder is an unreachable share or its file is missing. The
             // remaining points keep the order the accessor returned them in.
-            foreach (Object point in recoverypoints)
+            foreach (IV2iImageInfo info in recoverypoints)
             {
-                IV2iImageInfo info = point as IV2iImageInfo;
                 DebugController.OutputDebugInfo(string.Format("IsRecoveryPointExist: Location is - '{0}'", info.FilePath));
                 String dir = Path.GetDirectoryName(info.FilePath);
                 // Only folders that start with \\ get the share probe, and the two lists record
@@ -116,7 +115,7 @@ namespace Alvovio.GIR.GranularRestore
                     continue;
                 }
 
-                openablePoints.Add(point as IV2iImageInfo);
+                openablePoints.Add(info);
             }
 
             if (openablePoints.Count() == 0)
